@@ -45,6 +45,10 @@ public class AdmobAdManager : MonoBehaviour {
 			Debug.Log ("Admob  - Request interstitial");
 			GAHelper.LogEvent ("Ad Request Sent - Interstitial");
 
+			// Free the previous interstitial.
+			if (interstitial != null) {
+				interstitial.Destroy ();
+			}
 			// Create an interstitial.
 			interstitial = new InterstitialAd(interstitialId);
 			// Create an empty ad request.
@@ -170,6 +174,8 @@ public class AdmobAdManager : MonoBehaviour {
 	void RewardedVideoClosed(object o, System.EventArgs e)
 	{
 		rewardedAd.OnAdClosed -= RewardedVideoClosed;
+		// A video closed before its reward was earned still drops the reward handler.
+		rewardedAd.OnAdRewarded -= RewardedVideoGiveReward;
 		Debug.Log ("Admob  - Rewarded video closed");
 		// Clearing the flag allows RequestRewardedVideo to load a new video.
 		videoLoaded = false;
