@@ -40,14 +40,14 @@ public class DPadTouchController : MonoBehaviour, IPointerDownHandler, IDragHand
 		// Dragging does not change direction while squatting; only releasing the pad clears the
 		// squat.
 		if (!playerSquat) {
-			Vector2 position = DebugPoint (eventData);
+			Vector2 position = GetLocalPoint (eventData);
 			StartPlayerMove (position.x);
 		}
 	}
 
 	void IPointerDownHandler.OnPointerDown (PointerEventData eventData)
 	{
-		Vector2 position = DebugPoint (eventData);
+		Vector2 position = GetLocalPoint (eventData);
 
 		// A touch 80 or more units below the pad centre in local space squats; higher touches
 		// walk.
@@ -58,7 +58,7 @@ public class DPadTouchController : MonoBehaviour, IPointerDownHandler, IDragHand
 		}
 	}
 
-	Vector2 DebugPoint(PointerEventData ped)
+	Vector2 GetLocalPoint(PointerEventData ped)
 	{
 		Vector2 localPointerPosition;
 		if (RectTransformUtility.ScreenPointToLocalPointInRectangle (GetComponent<RectTransform>(), ped.position, ped.pressEventCamera, out localPointerPosition))
